@@ -12,10 +12,12 @@ public class ConfigMenu : MonoBehaviour {
 	string feedbackMessage;
 	string exportMessage;
 	bool showIDField;
+	string idField;
 	
 	private void Start() {
 
 		GC = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+		idField = GC.testerID.ToString();
 
 	}
 
@@ -24,7 +26,7 @@ public class ConfigMenu : MonoBehaviour {
 	}
 
 	private void GetID() {
-
+		int.TryParse(idField, out GC.testerID);
 	}
 
 	private void OnGUI () {
@@ -70,6 +72,10 @@ public class ConfigMenu : MonoBehaviour {
 		if(GUI.Button(new Rect(ScW(75), ScH(20), ScW(30), ScH(20)), "Enter ID","GenericButton")){
 			GC.ClickSound();
 			showIDField = true;
+			GetID();
+		}
+		if (showIDField) {
+			idField = GUI.TextField(new Rect(ScW(55), ScH(25), ScW(20), ScH(10)), idField);
 			GetID();
 		}
 

@@ -496,7 +496,7 @@ public class GameController : MonoBehaviour {
 	public void UnPauseGame(){
 		timer.RunTimer(true);
 		try{
-		if(player.GetComponent<PlayerStateMachine>().currState == PlayerState.Running){
+		if(player.GetComponent<PlayerStateMachine>().currState == States.Run){
 			playerScript.audios[7].Play();
 		}
 		} catch(System.Exception){}

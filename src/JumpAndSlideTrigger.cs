@@ -18,7 +18,7 @@ public class JumpAndSlideTrigger : MonoBehaviour {
 	}
 
 	private void Exe() {
-		if (GC.playType==PlayType.Play) {
+		if (GC.playType==PlayType.TutorialVideo) {
 			if (isJumpTrigger) {
 				pSM.jumpInputStart = true;
 			} else {
@@ -29,7 +29,7 @@ public class JumpAndSlideTrigger : MonoBehaviour {
 
 
 	private void OnTriggerStay(Collider other){
-		if(GC.playType==PlayType.Play){
+		if(GC.playType==PlayType.TutorialVideo){
 			if (!isJumpTrigger) {
 				pSM.slideInput = true;
 			}
@@ -37,7 +37,7 @@ public class JumpAndSlideTrigger : MonoBehaviour {
 	}
 
 	private void OnTriggerExit(Collider other){
-		if (GC.playType==PlayType.Play){
+		if (GC.playType==PlayType.TutorialVideo){
 			if (!isJumpTrigger) {
 				cameraS.StopRed();
 				pSM.slideInput = true;

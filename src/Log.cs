@@ -6,6 +6,7 @@ public class Log : MonoBehaviour {
 	GameController GC;
 
 	string fileName = string.Empty;
+	string log = string.Empty; // the events kept until SaveLog
 
 	private void Start() {
 
@@ -14,13 +15,19 @@ public class Log : MonoBehaviour {
 	}
 
 	public string WriteToLog(string logEvent) {
-
-		return "ok";
+		string line = GetDate() + " " + GetTime() + " " + (Time.time - GC.syncTime).ToString("0.00") + " " + logEvent;
+		log += line + "\n";
+		return line;
 	}
 
 	public string SaveLog() {
-		
-		return "ok";
+		fileName = Application.persistentDataPath + "/" + GC.testerID + "FoxRunLog.txt";
+		try {
+			System.IO.File.WriteAllText(fileName, log);
+		} catch (Exception) {
+			return string.Empty;
+		}
+		return fileName;
 	}
 
 	private string GetDate() {

@@ -33,6 +33,7 @@ public class Pursuer : MonoBehaviour {
 		GC = GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		player = GameObject.FindWithTag("Player");
 		playerScript = player.GetComponent<Player>();
+		difficulty = GC.difficulty[Application.loadedLevel - 1];
 	} // ********************************************************************************
 	
 	void Update () 
@@ -148,6 +149,7 @@ public class Pursuer : MonoBehaviour {
 		gameObject.GetComponentInChildren<MeshRenderer>().enabled = false;
 
 		GC.ShowDogBiting();
+		Instantiate(decoyAnimation, player.transform.position, player.transform.rotation);
 
 		knocked = time;		
 		StartCoroutine("ReenableRenderer");

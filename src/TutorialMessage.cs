@@ -86,6 +86,7 @@ public class TutorialMessage : MonoBehaviour {
 	void EndEvent ()
 	{
 		Time.timeScale = 1;
+		if (waiting) GC.tutorialProgression++;
 		waiting = false;
 		if (isBlue) {
 			cameraS.StopBlue ();

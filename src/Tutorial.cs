@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// The tutorial scene's object "Tutorial"; JumpAndSlideTrigger finds it, nothing calls into it.
+public class Tutorial : MonoBehaviour {
+}
