@@ -30,7 +30,7 @@ namespace UnityEngine {
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Routine> coroutines = new List<Routine>();
-		internal static List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+		internal static List<Object> pendingDestroy = new List<Object>();
 		internal static bool building;
 		internal static int pendingLoad = -1;
 		static float fixedTime;
@@ -97,8 +97,8 @@ namespace UnityEngine {
 			SendAll("OnGUI");
 			GUI.EndFrame();
 			Input.EndFrame();
-			foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
-				if (d.Value <= Time.time) { pendingDestroy.Remove(d); DestroyNow(d.Key); }
+			foreach (Object d in pendingDestroy.ToArray()) DestroyNow(d);
+			pendingDestroy.Clear();
 			if (pendingLoad >= 0) {
 				int level = pendingLoad;
 				pendingLoad = -1;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-	public enum KeyCode { None, Space, LeftControl, Return, Escape, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+	public enum KeyCode { None, Space, LeftControl, S }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
@@ -18,7 +18,6 @@ namespace UnityEngine {
 		internal static List<Touch> touchList = new List<Touch>();
 
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static int touchCount { get { return touchList.Count; } }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
@@ -49,8 +48,8 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum EventType { MouseDown, MouseUp, Repaint, Layout }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum EventType { Repaint }
+	public enum ScaleMode { StretchToFill }
 
 	public class Event {
 		public static Event current;
@@ -59,7 +58,6 @@ namespace UnityEngine {
 
 	public class GUIStyleState {
 		public Color textColor = Color.black;
-		public Texture2D background;
 	}
 
 	public class GUIStyle {

@@ -40,15 +40,12 @@ namespace UnityEngine {
 
 	public class Rigidbody : Component {
 		public Vector3 velocity;
-		public bool isKinematic;
-		public bool useGravity = true;
 	}
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct ContactPoint {
@@ -59,7 +56,6 @@ namespace UnityEngine {
 		public Collider collider;
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics {

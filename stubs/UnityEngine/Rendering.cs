@@ -101,18 +101,13 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public float orthographicSize = 5;
-		public Color backgroundColor = Color.black;
 		public static Camera main {
 			get { GameObject go = GameObject.FindWithTag("MainCamera"); return go == null ? null : go.GetComponent<Camera>(); }
 		}
 	}
 
-	public class AudioClip : Object {}
-
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
 		public float volume = 1;
-		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -141,7 +136,6 @@ namespace UnityEngine {
 			}
 		}
 		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string name) { return playing != null && playing.name == name; }
 
 		public bool Play() { return Play(clip.name); }
 		public bool Play(string name) {
@@ -150,7 +144,6 @@ namespace UnityEngine {
 			if (playing.speed < 0 && playing.time <= 0) playing.time = playing.length;
 			return true;
 		}
-		public void Stop() { playing = null; }
 
 		internal void Step(float dt) {
 			if (playing == null) return;

@@ -83,7 +83,6 @@ namespace UnityEngine {
 		public static Color black { get { return new Color(0, 0, 0); } }
 		public static Color red { get { return new Color(1, 0, 0); } }
 		public static Color green { get { return new Color(0, 1, 0); } }
-		public static Color blue { get { return new Color(0, 0, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp(Color a, Color b, float t) {
@@ -112,9 +111,6 @@ namespace UnityEngine {
 		public Vector3 size { get { return extents * 2; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-		public bool Contains(Vector3 p) {
-			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-		}
 		public bool Intersects(Bounds o) {
 			return min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
 		}
@@ -129,11 +125,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
@@ -147,7 +139,6 @@ namespace UnityEngine {
 		public static int seed { set { rng = new System.Random(value); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (max - min) * value; }
 	}
 
 	public static class Debug {
@@ -164,7 +155,6 @@ namespace UnityEngine {
 		public static float timeScale = 1;
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
-		public static int frameCount { get; internal set; }
 		public static float fixedDeltaTime { get { return fixedStep; } }
 		public static float deltaTime { get { return inFixedStep ? fixedStep * timeScale : scaledDelta; } }
 
@@ -173,11 +163,9 @@ namespace UnityEngine {
 			time += scaledDelta;
 			timeSinceLevelLoad += scaledDelta;
 			realtimeSinceStartup += fixedStep;
-			frameCount++;
 		}
 		internal static void Reset() {
 			time = realtimeSinceStartup = timeSinceLevelLoad = scaledDelta = 0;
-			frameCount = 0;
 			timeScale = 1;
 		}
 	}
