@@ -84,6 +84,7 @@ public class LevelTests : Game {
 		Assert.True(Until(() => SM.currState == States.Run && Fox.transform.position.y > 5));
 		Assert.True(Until(() => FoxS.lastObstacle != null));
 		Assert.Equal("JumpSmall(Clone)", FoxS.lastObstacle.name);
+		Assert.True(FoxS.lastObstacle.GetComponentInChildren<PerfectJump>().touched);
 	}
 
 	[Fact]

@@ -90,6 +90,7 @@ public class RunTests : Game {
 		Host.Frames(170);
 		Assert.Equal(2, Hound.transform.position.x);
 		Assert.Equal(2, Hound.GetComponent<Pursuer>().difficulty);
+		Hound.transform.position = new Vector3(2, 0, 0);
 		Host.Frames(30);
 		Assert.True(Hound.transform.position.x > 2.5f);
 		Assert.Equal(Scenes.Ground, Hound.transform.position.y, 2);
@@ -115,10 +116,12 @@ public class RunTests : Game {
 		GameObject fox = Fox;
 		HoundBehind(1);
 		Assert.Contains("GAME OVER", Screen);
-		Assert.Single(Named("Caught(Clone)"));
+		Renderer caught = Assert.Single(Named("Caught(Clone)")).renderer;
 		Assert.False(fox.GetComponentInChildren<MeshRenderer>().enabled);
 		Assert.Contains("Game Over", System.IO.File.ReadAllText(GC.GetComponent<Log>().SaveLog()));
-		Host.Frames(130);
+		Host.Frames(62);
+		Assert.Equal("caught3", caught.material.mainTexture.name);
+		Host.Frames(70);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.True(fox == null);
 		Assert.NotNull(Fox);
