@@ -18,9 +18,8 @@ namespace UnityEngine {
 		internal class Routine {
 			public MonoBehaviour owner;
 			public string method;
-			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
+			public IEnumerator routine;
 			public float waitUntil;
-			public Coroutine waitFor, handle;
 		}
 
 		public static readonly Dictionary<int, Action> Scenes = new Dictionary<int, Action>();
@@ -160,42 +159,26 @@ namespace UnityEngine {
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method) {
-			Routine r = new Routine { owner = owner, method = method, handle = new Coroutine() };
-			r.stack.Push(routine);
+			Routine r = new Routine { owner = owner, method = method, routine = routine };
 			coroutines.Add(r);
 			Resume(r);
-			return r.handle;
+			return new Coroutine();
 		}
 
 		static void StepCoroutines() {
 			foreach (Routine r in coroutines.ToArray()) {
 				if (!coroutines.Contains(r)) continue;
-				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { End(r); continue; }
-				if (r.waitFor != null && !r.waitFor.done) continue;
-				if (Time.time < r.waitUntil) continue;
-				Resume(r);
+				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) coroutines.Remove(r);
+				else if (Time.time >= r.waitUntil) Resume(r);
 			}
 		}
 
+		// Runs to the next yield: null waits a frame, WaitForSeconds waits on scaled time.
 		static void Resume(Routine r) {
-			r.waitFor = null;
-			r.waitUntil = 0;
-			while (r.stack.Count > 0) {
-				IEnumerator e = r.stack.Peek();
-				bool more;
-				try { more = e.MoveNext(); } catch (Exception ex) { Report(ex); End(r); return; }
-				if (!more) { r.stack.Pop(); continue; }
-				if (e.Current is WaitForSeconds w) r.waitUntil = Time.time + w.seconds;
-				else if (e.Current is Coroutine c) r.waitFor = c;
-				else if (e.Current is IEnumerator inner) { r.stack.Push(inner); continue; }
-				return;
-			}
-			End(r);
-		}
-
-		static void End(Routine r) {
-			r.handle.done = true;
-			coroutines.Remove(r);
+			bool more;
+			try { more = r.routine.MoveNext(); } catch (Exception e) { Report(e); more = false; }
+			if (!more) coroutines.Remove(r);
+			else r.waitUntil = r.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
 		}
 
 		internal static void DestroyNow(Object obj) {

@@ -229,7 +229,7 @@ namespace UnityEngine {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class Coroutine : YieldInstruction { internal bool done; }
+	public sealed class Coroutine : YieldInstruction {}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }
