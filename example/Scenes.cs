@@ -18,7 +18,7 @@ public static class Scenes {
 		"InfoButtonBack", "True", "False" };
 
 	public static readonly string[] TutorialTexts = { "Jump!", "Jump over it!", "Jump the tall one!", "Slide under!", "Jump the block!", "Slide!" };
-	public static readonly float[] TutorialX = { 22.5f, 27.5f, 33.5f, 38.5f, 42.5f, 47.5f };
+	public static readonly float[] TutorialX = { 22.5f, 27.5f, 33.5f, 39.6f, 42.5f, 48.5f };
 
 	public static void Register() {
 		skin = new GUISkin { name = "Skin" };
@@ -149,7 +149,7 @@ public static class Scenes {
 			Box(hound, 1, 1, 1, false);
 			Child(hound, "HoundBody", 0, 0).AddComponent<MeshRenderer>();
 			Pursuer p = hound.AddComponent<Pursuer>();
-			p.maxDistance = 10;
+			p.maxDistance = 20;
 			p.audios = Audios(hound, 3);
 			p.decoyAnimation = Prefab("DecoyAnimation", 0, 0, 0, false);
 			DecoyFade fade = p.decoyAnimation.AddComponent<DecoyFade>();
@@ -160,7 +160,10 @@ public static class Scenes {
 			GameObject chicken = Make("Chicken", "Chicken", 8, Ground);
 			Box(chicken, 1, 1, 1, true);
 			chicken.AddComponent<MeshRenderer>();
-			chicken.AddComponent<Chicken>().audios = Audios(chicken, 2);
+			Chicken c = chicken.AddComponent<Chicken>();
+			c.speed = 5.65f;
+			c.maxDistance = 6;
+			c.audios = Audios(chicken, 2);
 		} else {
 			Make("Tutorial", null, 0, 0).AddComponent<Tutorial>();
 			for (int i = 0; i < 6; i++) {
@@ -184,9 +187,11 @@ public static class Scenes {
 		Make("Cloud", null, 12, 9).AddComponent<Cloud>().height = 9;
 		GameObject parallax = Make("Background", null, 0, 5);
 		ParallaxScrolling scroll = parallax.AddComponent<ParallaxScrolling>();
-		scroll.spawner = Make("Spawner", null, 30, 5).transform;
-		scroll.despawner = Make("Despawner", null, -10, 5).transform;
-		for (int i = 0; i < 3; i++) Child(parallax, "Hills" + i, i * 10, 0).AddComponent<MeshRenderer>();
+		// spawner and despawner go with the camera, at the right and left edges of its view
+		GameObject cam = GameObject.FindWithTag("MainCamera");
+		scroll.spawner = Child(cam, "Spawner", 7.5f, 0).transform;
+		scroll.despawner = Child(cam, "Despawner", -7.5f, 0).transform;
+		for (int i = 0; i < 3; i++) Child(parallax, "Hills" + i, i * 5, 0).AddComponent<MeshRenderer>();
 		GameObject sparkle = Make("Sparkle", null, Finish, 7);
 		sparkle.AddComponent<MeshRenderer>();
 		sparkle.AddComponent<Sparkle>().SetCentre(new Vector3(Finish, 6, 0), 1);
@@ -221,6 +226,9 @@ public static class Scenes {
 
 		Player p = go.AddComponent<Player>();
 		p.runningSpeedBase = 6;
+		p.jumpForce = 0.5f;
+		p.raisingGravity = 0.9f;
+		p.basicGravity = p.gravity = 6;
 		p.plane = plane;
 		p.rock = rock;
 		p.texHelmet = Art("helmet");

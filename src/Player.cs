@@ -363,6 +363,7 @@ public class Player : MonoBehaviour {
 			audios[1].Play();
 
 		hasLive = true;
+		GC.hasLive = 1;
 	}
 	public void ResetSpeedBoosts()
 	{

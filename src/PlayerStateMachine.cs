@@ -201,6 +201,7 @@ public class PlayerStateMachine : MonoBehaviour {
 			case States.Run:
 				playerS.audios[7].Play();
 				states[0].enabled = true;
+				states[0].Starting(prevState);
 				break;
 			case States.Jump:
 				states[1].enabled = true;

@@ -10,7 +10,8 @@ public class Run : State {
 
 	public override void Starting(States lastState)
 	{
-		
+		if(lastState == States.Fall)
+			playerS.PlayDustAnimation(); // landed
 	} // ********************************************************************************
 
 	public override void Ending()

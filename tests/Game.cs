@@ -50,6 +50,14 @@ public abstract class Game : IDisposable {
 		Host.Frames(spawnAll ? 140 : 185);
 	}
 
+	// Taps Jump as the fox passes each x.
+	protected static void JumpAt(params float[] xs) {
+		foreach (float x in xs) {
+			Assert.True(Until(() => Fox.transform.position.x >= x));
+			Run("tap Jump");
+		}
+	}
+
 	// Runs frames until the condition holds, at most max.
 	protected static bool Until(Func<bool> condition, int max = 1200) {
 		for (int i = 0; i < max; i++) {

@@ -77,13 +77,18 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void ObstaclesMakeTheFoxClimbAndTheApexRecordsThem() {
+	public void JumpsClearObstaclesLateOnesClimbAndTheApexRecordsThem() {
 		Level(1, true);
-		Assert.True(Until(() => SM.currState == States.Climb));
-		Assert.InRange(Fox.transform.position.x, 22.5f, 23.5f);
-		Assert.True(Until(() => SM.currState == States.Run && Fox.transform.position.y > 5));
-		Assert.True(Until(() => FoxS.lastObstacle != null));
+		JumpAt(22);
+		Assert.True(Until(() => SM.currState == States.Climb || Fox.transform.position.x > 26));
+		Assert.NotEqual(States.Climb, SM.currState);
 		Assert.Equal("JumpSmall(Clone)", FoxS.lastObstacle.name);
+
+		JumpAt(27.7f);
+		Assert.True(Until(() => SM.currState == States.Climb));
+		Assert.InRange(Fox.transform.position.x, 27.5f, 28.5f);
+		Assert.True(Until(() => SM.currState == States.Run && Fox.transform.position.y > 5.5f));
+		Assert.True(Until(() => FoxS.lastObstacle.name == "JumpNormal(Clone)"));
 		Assert.True(FoxS.lastObstacle.GetComponentInChildren<PerfectJump>().touched);
 	}
 
@@ -110,11 +115,14 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void StalactiteLosesTheAchievement() {
+	public void StalactiteLosesTheAchievementToAJumpNotToARunUnderIt() {
 		Level(2, true);
-		MoveFox(27, 6.5f);
-		Host.Frame();
-		Assert.False(GameObject.Find("Level").GetComponent<Level>().levelAchievementOk);
+		Assert.True(Until(() => Fox.transform.position.x > 28));
+		Assert.True(GameObject.Find("Level").GetComponent<Level>().levelAchievementOk);
+
+		Level(2, true);
+		JumpAt(26.8f);
+		Assert.True(Until(() => !GameObject.Find("Level").GetComponent<Level>().levelAchievementOk, 20));
 		MoveFox(61);
 		Host.Frames(5);
 		Assert.False(GC.ach.achievements[1].completed);
@@ -141,19 +149,22 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void CaughtChickenEndsTheChaseHappily() {
+	public void ChickenIsCaughtByARunThatClearsTheObstacles() {
 		Level(8);
-		Assert.True(Until(() => Named("HappyFox(Clone)").Length == 1, 400));
+		JumpAt(21.6f, 26.6f, 32.6f, 41.6f);
+		Assert.True(Until(() => Named("HappyFox(Clone)").Length == 1));
+		Assert.True(Fox.transform.position.x < Scenes.Finish - 5); // caught, not at the finish
+		Assert.Empty(Named("SadFox(Clone)"));
 		Host.Frames(65);
 		Assert.Equal(7, Application.loadedLevel);
 	}
 
 	[Fact]
-	public void ChickenTooFarAheadEscapes() {
+	public void ChickenEscapesARunThatClimbsTheObstacles() {
 		Level(9);
-		GameObject.FindWithTag("Chicken").transform.position = new Vector3(16, Scenes.Ground, 0);
-		Host.Frames(2);
-		Assert.Single(Named("SadFox(Clone)"));
+		Assert.True(Until(() => Named("SadFox(Clone)").Length == 1));
+		Assert.Empty(Named("HappyFox(Clone)"));
+		Assert.True(GameObject.FindWithTag("Chicken").transform.position.x - Fox.transform.position.x > 6);
 		Assert.True(GameObject.FindWithTag("Chicken").GetComponent<Chicken>().audios[1].isPlaying);
 		Host.Frames(65);
 		Assert.Equal(7, Application.loadedLevel);
@@ -178,22 +189,15 @@ public class LevelTests : Game {
 
 	[Fact]
 	public void ScenePiecesMove() {
-		Level(1, true);
+		Level(1);
 		GameObject hammer = Named("Hammer(Clone)")[0], cloud = GameObject.Find("Cloud"), sparkle = GameObject.Find("Sparkle");
 		Vector3 spark = sparkle.transform.position;
 		cloud.transform.position = new Vector3(3, 0, 0);
-		Transform hills = GameObject.Find("Hills0").transform;
-		Fox.GetComponent<Player>().PlayDustAnimation();
 		Host.Frame();
 		Assert.NotEqual(Quaternion.identity.w, hammer.transform.rotation.w);
 		Assert.Equal(9, cloud.transform.position.y);
 		Assert.NotEqual(spark, sparkle.transform.position);
 		Assert.Equal(1, Vector3.Distance(sparkle.transform.position, new Vector3(Scenes.Finish, 6, 0)), 3);
-		Renderer dust = Named("Dust(Clone)")[0].renderer;
-		Assert.True(dust.enabled);
-		Host.Frames(40);
-		Assert.False(dust.enabled);
-		Assert.Equal(30, hills.localPosition.x);
 		Mesh mesh = GameObject.Find("SpriteManager").GetComponent<MeshFilter>().mesh;
 		Assert.Equal(Fox.transform.position + new Vector3(-0.5f, -0.5f, 0), mesh.vertices[0]);
 		Assert.Equal(0.5f, mesh.uv[0].x);
@@ -203,5 +207,19 @@ public class LevelTests : Game {
 		Host.Frames(3);
 		Assert.NotEqual(frame, sheet.mainTextureOffset.x);
 		Assert.Equal(1 - 1 / 8f, sheet.mainTextureOffset.y);
+
+		// the dust rises where the fox lands
+		Renderer dust = Named("Dust(Clone)")[0].renderer;
+		Run("tap Jump");
+		Assert.False(dust.enabled);
+		Assert.True(Until(() => dust.enabled, 40));
+		Assert.Equal(States.Run, SM.currState);
+		Host.Frames(40);
+		Assert.False(dust.enabled);
+
+		// the hills wrap ahead of the camera to the level's end
+		Renderer[] hills = Enumerable.Range(0, 3).Select(i => GameObject.Find("Hills" + i).renderer).ToArray();
+		Assert.True(Until(() => !hills.Any(h => h.isVisible) || Fox.transform.position.x > 58));
+		Assert.True(Fox.transform.position.x > 58);
 	}
 }

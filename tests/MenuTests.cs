@@ -5,18 +5,18 @@ using Xunit;
 public class MenuTests : Game {
 	[Fact]
 	public void ProgressSurvivesARestartAndFullResetClearsIt() {
+		Level(1, true);
+		Assert.True(Until(() => FoxS.hasLive)); // the decoy picked up, kept to the finish
+		MoveFox(61);
+		Host.Frames(5);
 		GC.levelProgression = 3;
 		GC.tutorialDone = 1;
-		GC.hasLive = 1;
 		GC.ach.achievements[1].completed = true;
 		GC.SaveGameProgress();
 		GC.highScores = new System.Collections.ArrayList { 12.5f, 20f, 30f, 40f, 50f };
 		GC.SaveHighScores(2);
 
-		Host.Reset();
-		Application.persistentDataPath = data;
-		Host.Load(0);
-		Host.Frame();
+		Restart();
 		Assert.Equal(3, GC.levelProgression);
 		Assert.Equal(1, GC.tutorialDone);
 		Assert.Equal(1, GC.hasLive);
@@ -25,6 +25,9 @@ public class MenuTests : Game {
 		Assert.Equal(12.5f, (float)GC.highScores[0]);
 		GC.LoadHighScores(3);
 		Assert.Equal(999f, (float)GC.highScores[0]);
+		Level(2);
+		Assert.Contains("helmet", Screen);
+		Restart();
 
 		GameController old = GC;
 		Host.Load(15);
@@ -37,6 +40,14 @@ public class MenuTests : Game {
 		Assert.Equal(1, GC.levelProgression);
 		Assert.Equal(0, GC.tutorialDone);
 		Assert.False(GC.ach.achievements[1].completed);
+	}
+
+	// The program starts again on the same data folder.
+	void Restart() {
+		Host.Reset();
+		Application.persistentDataPath = data;
+		Host.Load(0);
+		Host.Frame();
 	}
 
 	static void LevelSelect() {

@@ -106,8 +106,8 @@ public class RunTests : Game {
 		Assert.Equal(6 * 0.995f, p.speed, 3);
 		HoundBehind(5);
 		Assert.Equal(6 * (0.95f + 5 * 0.0045f), p.speed, 3);
-		HoundBehind(12);
-		Assert.Equal(10, Fox.transform.position.x - Hound.transform.position.x, 1);
+		HoundBehind(22);
+		Assert.Equal(20, Fox.transform.position.x - Hound.transform.position.x, 1);
 	}
 
 	[Fact]
@@ -129,20 +129,29 @@ public class RunTests : Game {
 
 	[Fact]
 	public void DecoySavesTheFoxWithAKnockBack() {
-		Level(1);
-		FoxS.hasLive = true;
-		GC.hasLive = 1;
+		GC.rewSpeed = false; // the fox no faster than the hound
+		Level(1, true);
+		Assert.True(Until(() => FoxS.hasLive && SM.currState == States.Run && Fox.transform.position.y > 5)); // on the first obstacle
 		HoundBehind(1);
 		Assert.DoesNotContain("GAME OVER", Screen);
 		Assert.Contains("Decoy used!", Screen);
 		Assert.False(FoxS.hasLive);
 		Assert.Equal(0, GC.hasLive);
-		Assert.True(Hound.GetComponent<Pursuer>().knocked > 2.9f);
+		Pursuer p = Hound.GetComponent<Pursuer>();
+		Assert.True(p.knocked > 2.9f);
 		GameObject decoy = Assert.Single(Named("DecoyAnimation(Clone)"));
 		float x = decoy.transform.position.x;
 		Host.Frames(10);
 		Assert.True(decoy.transform.position.x < x);
 		Assert.Equal(1, Application.loadedLevel);
+
+		// then it rubber-bands: it leaves the height where it bit and closes in while the fox climbs
+		Assert.True(Until(() => p.knocked <= 0));
+		Assert.True(Until(() => Hound.transform.position.y < 5));
+		Assert.True(Until(() => SM.currState == States.Climb));
+		float behind = Fox.transform.position.x - Hound.transform.position.x;
+		Assert.True(Until(() => SM.currState != States.Climb));
+		Assert.True(Fox.transform.position.x - Hound.transform.position.x < behind - 0.5f);
 	}
 
 	[Fact]
@@ -150,7 +159,10 @@ public class RunTests : Game {
 		Host.Load(6);
 		Host.Frames(185);
 		for (int i = 0; i < 6; i++) {
-			Assert.True(Until(() => Time.timeScale == 0));
+			// each answer takes the fox over or under its obstacle: no climb before the next message
+			Assert.True(Until(() => Time.timeScale == 0 || SM.currState == States.Climb));
+			Assert.Equal(0, Time.timeScale);
+			Assert.Contains(SM.currState, new[] { States.Run, States.Slide }); // on the ground
 			Assert.Contains(Scenes.TutorialTexts[i], Screen);
 			Assert.Contains("\"tint\"", Screen);
 			bool blue = i != 3 && i != 5;
@@ -159,13 +171,15 @@ public class RunTests : Game {
 			KeyCode answer = blue ? KeyCode.Space : KeyCode.LeftControl;
 			Host.Press(answer);
 			Host.Frame();
-			if (i == 0 || i == 3) Assert.Contains(SM.currState, blue ? new[] { States.Jump } : new[] { States.Slide, States.Dash });
+			Assert.Equal(blue ? States.Jump : States.Slide, SM.currState);
 			Host.Release(answer);
 			Host.Frame();
 			Assert.Equal(1, Time.timeScale);
 			Assert.Equal(i + 1, GC.tutorialProgression);
 			Assert.DoesNotContain("\"tint\"", Screen);
 		}
+		Assert.True(Until(() => SM.currState == States.Climb));
+		Assert.True(Fox.transform.position.x > 53); // the access block, past the last slide's low block
 		Assert.True(Until(() => Application.loadedLevel == 7));
 		Assert.Equal(1, PlayerPrefs.GetInt("tutorialDone", 0));
 	}
