@@ -12,10 +12,15 @@ public abstract class Game : IDisposable {
 	protected readonly string data = Directory.CreateTempSubdirectory("foxrun").FullName;
 
 	protected Game() {
-		Host.Reset();
-		Application.persistentDataPath = data;
 		if (!registered) { Scenes.Register(); registered = true; }
 		Host.OnError = null;
+		Restart();
+	}
+
+	// The program starts (again) at scene 0 on this test's data folder.
+	protected void Restart() {
+		Host.Reset();
+		Application.persistentDataPath = data;
 		Host.Load(0);
 		Host.Frame();
 	}

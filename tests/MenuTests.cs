@@ -42,14 +42,6 @@ public class MenuTests : Game {
 		Assert.False(GC.ach.achievements[1].completed);
 	}
 
-	// The program starts again on the same data folder.
-	void Restart() {
-		Host.Reset();
-		Application.persistentDataPath = data;
-		Host.Load(0);
-		Host.Frame();
-	}
-
 	static void LevelSelect() {
 		Host.Load(7);
 		Host.Frames(130);
