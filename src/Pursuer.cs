@@ -111,7 +111,7 @@ public class Pursuer : MonoBehaviour {
 			while(lastValue.x - transform.position.x > 0.3f)  // should overshoot for tolerance for error (starts with greater than 0.2)
 			{
 				lastIndex --;
-				if(lastIndex == 0)
+				if(lastIndex < 0)
 				{
 					lastIndex = 999;
 				}

@@ -91,6 +91,11 @@ public class RunTests : Game {
 		Assert.Equal(2, Hound.transform.position.x);
 		Assert.Equal(2, Hound.GetComponent<Pursuer>().difficulty);
 		Hound.transform.position = new Vector3(2, 0, 0);
+		// As if the fox's record had wrapped: slot 0 is ahead of the hound, the slot before it is at the hound.
+		FoxS.playerPositions[0] = Fox.transform.position;
+		FoxS.playerPositions[999] = new Vector3(2, 5, 0);
+		Assert.True(Until(() => Hound.transform.position.y != 0, 30));
+		Assert.Equal(5, Hound.transform.position.y);
 		Host.Frames(30);
 		Assert.True(Hound.transform.position.x > 2.5f);
 		Assert.Equal(Scenes.Ground, Hound.transform.position.y, 2);
