@@ -568,8 +568,8 @@ public class GameController : MonoBehaviour {
 			float foxPos = player.transform.position.x*62/500+19f;
 			GUI.Label(new Rect(ScW(foxPos), ScH(83), ScW(10), ScH(20)), foxIcon);
 			
-			float hundPos = (player.transform.position.x-enemyDistance*5)*62/500 + 19f;
-			GUI.Label(new Rect(ScW(hundPos - 9.5f), ScH(82), ScW(10), ScH(20)), houndIcon);
+			float houndPos = (player.transform.position.x-enemyDistance*5)*62/500 + 19f;
+			GUI.Label(new Rect(ScW(houndPos - 9.5f), ScH(82), ScW(10), ScH(20)), houndIcon);
 		}
 		
 		//Control To Display The Menu Button
