@@ -31,14 +31,10 @@ public class Log : MonoBehaviour {
 	}
 
 	private string GetDate() {
-		string date = DateTime.Now.ToString("dd/MM/yyyy"); 
-		
-		return date;
+		return DateTime.Now.ToString("dd/MM/yyyy");
 	}
 	
 	private string GetTime() {
-		string time = DateTime.Now.ToString("hh:mm:ss");
-		
-		return time;
+		return DateTime.Now.ToString("hh:mm:ss");
 	}
 }

@@ -464,44 +464,24 @@ public class Player : MonoBehaviour {
 	
 	public float ScW (float percentaje)
 	{
-		float result;
-		
-		result = (Screen.width * percentaje) / 100;
-		
-		return result;
+		return (Screen.width * percentaje) / 100;
 	} //**********************************************************************************
 	
 	public float ScH (float percentaje)
 	{
-		float result;
-		
-		result = (Screen.height * percentaje) / 100;
-		
-		return result;
+		return (Screen.height * percentaje) / 100;
 	} //**********************************************************************************
 
 	public float CenterW (float size)
 	{
 		// size = the value in percentage that this variable will occupy in the screen;
-		
-		
-		float result;
-		
-		result = ( Screen.width * 0.5f ) - (ScW ( size * 0.5f) );
-		
-		return result;
+		return ( Screen.width * 0.5f ) - (ScW ( size * 0.5f) );
 	} //**********************************************************************************
 	
 	public float CenterH (float size)
 	{
 		// size = the value in percentage that this variable will occupy in the screen;
-		
-		
-		float result;
-		
-		result = ( Screen.height * 0.5f ) - ( ScH ( size * 0.5f ) );
-		
-		return result;
+		return ( Screen.height * 0.5f ) - ( ScH ( size * 0.5f ) );
 	} //**********************************************************************************
 
 	public AudioSource[] audios;

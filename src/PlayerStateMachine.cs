@@ -144,12 +144,7 @@ public class PlayerStateMachine : MonoBehaviour {
 	
 	private bool TimeOut()
 	{
-		bool result = false;
-
-		if(Time.time > finishTime)
-			result = true;
-
-		return result;
+		return Time.time > finishTime;
 	} // ********************************************************************************
 
 	public void NewTimeOut(float duration)
